@@ -116,6 +116,7 @@ public class Tetrimino : MonoBehaviour {
             else
             {
                 transform.position += new Vector3(0, 1, 0);
+                updateMap();
                 Manager.deleteFullRows();
                 FindObjectOfType<Spawn>().spawnTetrimino();
 

@@ -39,7 +39,7 @@ public static class Program {
         {
             if (!script.started) Call(script, "Start");
             script.started = true;
-            if (MonoBehaviour.running.Contains(script)) Call(script, "Update");
+            if (script.enabled) Call(script, "Update");
         }
         Time.time += 0.25f;
     }

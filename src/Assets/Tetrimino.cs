@@ -9,6 +9,7 @@ public class Tetrimino : MonoBehaviour {
         {
             Debug.Log("GAME OVER");
             Destroy(gameObject);
+            this.enabled = false;
         }
 
         Manager.loggingMapInfo();

@@ -42,9 +42,9 @@ public class Tetrimino : MonoBehaviour {
     void updateMap()
     {
         //昔の自信をマップから削除
-        for(int mapY = 0; mapY < 20; mapY++)
+        for(int mapY = 0; mapY < Manager.h; mapY++)
         {
-            for(int mapX = 0; mapX < 10; mapX++)
+            for(int mapX = 0; mapX < Manager.w; mapX++)
             {
                 if(Manager.map[mapX, mapY] != null)
                 {

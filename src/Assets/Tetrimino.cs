@@ -41,7 +41,7 @@ public class Tetrimino : MonoBehaviour {
 
     void updateMap()
     {
-        //昔の自信をマップから削除
+        //昔の自身をマップから削除
         for(int mapY = 0; mapY < Manager.h; mapY++)
         {
             for(int mapX = 0; mapX < Manager.w; mapX++)
